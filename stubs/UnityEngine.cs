@@ -100,16 +100,20 @@ namespace UnityEngine
             }
         }
 
+        Vector3 parentPosition => parent == null ? Vector3.zero : parent.position;
+
+        Vector3 parentEulerAngles => parent == null ? Vector3.zero : parent.eulerAngles;
+
         public Vector3 position
         {
-            get => (parent == null ? Vector3.zero : parent.position) + localPosition;
-            set => localPosition = value - (parent == null ? Vector3.zero : parent.position);
+            get => parentPosition + localPosition;
+            set => localPosition = value - parentPosition;
         }
 
         public Vector3 eulerAngles
         {
-            get => (parent == null ? Vector3.zero : parent.eulerAngles) + localEulerAngles;
-            set => localEulerAngles = value - (parent == null ? Vector3.zero : parent.eulerAngles);
+            get => parentEulerAngles + localEulerAngles;
+            set => localEulerAngles = value - parentEulerAngles;
         }
 
         public Transform GetChild(int index)

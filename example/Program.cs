@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    const float FrameLength = 1 / 30f;
+    public const float FrameLength = 1 / 30f;
 
     /// <summary>
     /// Builds the scene as the Unity editor would hold it, with a card for each name given.

@@ -6,13 +6,11 @@ using Xunit;
 
 public class JobTests
 {
-    const float FrameLength = 1 / 30f;
-
     // Builds the example's scene and plays its first frame, which runs every Start.
     static ModelProxy StartScene(params string[] cards)
     {
         ModelProxy proxy = Program.Build(cards);
-        Engine.Frame(FrameLength);
+        Engine.Frame(Program.FrameLength);
         return proxy;
     }
 
@@ -21,7 +19,7 @@ public class JobTests
         float end = Time.time + seconds - 0.001f;
         while (Time.time < end)
         {
-            Engine.Frame(FrameLength);
+            Engine.Frame(Program.FrameLength);
         }
     }
 

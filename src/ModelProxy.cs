@@ -21,6 +21,8 @@ public class ModelProxy : MonoBehaviour
     public Camera arCamera;
 
     bool isEdgeAni;
+    // The running appear coroutine of each holder, so that LeaveCard can stop it.
+    Dictionary<Transform, IEnumerator> showAniModels = new Dictionary<Transform, IEnumerator>();
 
     void Start()
     {
@@ -90,7 +92,11 @@ public class ModelProxy : MonoBehaviour
     IEnumerator ShowAniEffect(Transform temp)
     {
 
-        StopCoroutine(ShowAniModel(temp));
+        IEnumerator showAniModel;
+        if (showAniModels.TryGetValue(temp, out showAniModel))
+        {
+            StopCoroutine(showAniModel);
+        }
         // Switching off and on again restarts the effect from its beginning.
         temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
         temp.GetChild(0).FindChild("Effect").gameObject.SetActive(true);
@@ -198,7 +204,8 @@ public class ModelProxy : MonoBehaviour
 
     public void ShowModel(Transform temp)
     {
-        StartCoroutine(ShowAniModel(temp));
+        showAniModels[temp] = ShowAniModel(temp);
+        StartCoroutine(showAniModels[temp]);
         // The edge animator is turned off only on the first call; isEdgeAni then stays true.
         if (!isEdgeAni)
         {

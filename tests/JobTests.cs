@@ -30,6 +30,9 @@ public class JobTests
         Transform model = GameObject.Find("gou").transform;
         Transform holder = model.parent;
         GameObject effect = model.FindChild("Effect").gameObject;
+        // The card leaves while the holder still grows on it.
+        proxy.ShowModel(holder);
+        PlayFor(1.8f);
 
         proxy.LeaveCard(model);
 
@@ -44,8 +47,10 @@ public class JobTests
         Assert.Equal(Vector3.zero, holder.position);
         ModelControl control = model.GetComponent<ModelControl>();
         Assert.True(control.isChickPlane && control.ischangeAct);
-        // 30 frames of growth, then the effect stays on for 2 s.
-        PlayFor(2.9f);
+        // 30 frames of growth, then the effect stays on for 2 s; the appear effect has stopped.
+        PlayFor(0.5f);
+        Assert.Equal(Vector3.one, holder.localScale);
+        PlayFor(2.4f);
         Assert.Equal(0.1f, model.localScale.x);
         Assert.True(effect.activeSelf);
         Program.PlayOut();

@@ -8,7 +8,7 @@ using UnityEngine;
 public class IsPaintbutterfly : MonoBehaviour
 {
     //单例模式  
-    private static IsPaintbutterfly Instanc;
+    private static IsPaintbutterfly Instance;
     //定义变量来判断是否跟随
     private bool IsHiARPaint;
     //定义变量 记录 O、H、I、J 点 顶点坐标
@@ -27,7 +27,7 @@ public class IsPaintbutterfly : MonoBehaviour
     public static IsPaintbutterfly GetInstance()
     {
         //判断是否是null
-        if (Instanc == null)
+        if (Instance == null)
         {
             //场景中查找这个对象
             GameObject go = GameObject.Find("GameManager");
@@ -36,12 +36,12 @@ public class IsPaintbutterfly : MonoBehaviour
             if (go != null)
             {
                 //赋值
-                Instanc = go.GetComponent<IsPaintbutterfly>();
+                Instance = go.GetComponent<IsPaintbutterfly>();
             }
 
         }
         //返回值
-        return Instanc;
+        return Instance;
     }
     //蝴蝶穿透接口用的
     public void SetIsHiARPaint(bool Is)

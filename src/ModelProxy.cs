@@ -30,11 +30,11 @@ public class ModelProxy : MonoBehaviour
         instance = this;
     }
 
-    public void LeaveCard(Transform param)
+    public void LeaveCard(Transform model)
     {
         // Matches the lower-case child names; unknown names fall back to modeltarget[1].
         // modeltarget needs at least seven entries.
-        switch (param.name)
+        switch (model.name)
         {
             case "gou":
                 target = modeltarget[0];
@@ -70,11 +70,11 @@ public class ModelProxy : MonoBehaviour
         HiAREngine.instance.StopRecognition();
         // With no parent, local values equal world ones, so the holder sits at the origin with
         // unit scale.
-        param.parent.parent = null;
-        param.parent.localPosition = Vector3.zero;
-        param.parent.localEulerAngles = Vector3.zero;
-        param.parent.localScale = Vector3.one;
-        aniModel = param;
+        model.parent.parent = null;
+        model.parent.localPosition = Vector3.zero;
+        model.parent.localEulerAngles = Vector3.zero;
+        model.parent.localScale = Vector3.one;
+        aniModel = model;
         // RestorationEffect runs after this and replaces the scale Restoration copied from target.
         Restoration();
         RestorationEffect();
@@ -86,22 +86,22 @@ public class ModelProxy : MonoBehaviour
         }
         // Passes the holder, whose names are capitalised ("Gou", "Lu"), unlike the child names
         // matched above.
-        StartCoroutine(ShowAniEffect(param.parent));
+        StartCoroutine(ShowAniEffect(model.parent));
     }
 
-    IEnumerator ShowAniEffect(Transform temp)
+    IEnumerator ShowAniEffect(Transform holder)
     {
 
         IEnumerator showAniModel;
-        if (showAniModels.TryGetValue(temp, out showAniModel))
+        if (showAniModels.TryGetValue(holder, out showAniModel))
         {
             StopCoroutine(showAniModel);
         }
         // Switching off and on again restarts the effect from its beginning.
-        temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
-        temp.GetChild(0).FindChild("Effect").gameObject.SetActive(true);
+        holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+        holder.GetChild(0).FindChild("Effect").gameObject.SetActive(true);
         // A name not listed here leaves the effect switched on.
-        switch (temp.name)
+        switch (holder.name)
         {
             case "Lu":
                 for (int i = 0; i < 30; i++)
@@ -109,66 +109,66 @@ public class ModelProxy : MonoBehaviour
                     yield return new WaitForEndOfFrame();
                     // 30 steps of 3.3 add 99; the next line snaps to exactly 100 whatever the
                     // start scale.
-                    temp.GetChild(0).localScale += Vector3.one * 3.3f;
+                    holder.GetChild(0).localScale += Vector3.one * 3.3f;
                 }
-                temp.GetChild(0).localScale = Vector3.one * 100;
+                holder.GetChild(0).localScale = Vector3.one * 100;
                 yield return new WaitForSeconds(1.5f);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Gou":
                 for (int i = 0; i < 30; i++)
                 {
                     yield return new WaitForEndOfFrame();
                     // 30 steps of 0.003 add 0.09, then the scale is snapped to 0.1.
-                    temp.GetChild(0).localScale += Vector3.one * 0.003f;
+                    holder.GetChild(0).localScale += Vector3.one * 0.003f;
                 }
-                temp.GetChild(0).localScale = Vector3.one * 0.1f;
+                holder.GetChild(0).localScale = Vector3.one * 0.1f;
                 yield return new WaitForSeconds(2f);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Fish":
-                temp.GetChild(0).localScale = Vector3.one * 40;
+                holder.GetChild(0).localScale = Vector3.one * 40;
                 yield return new WaitForSeconds(2);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Butterfly":
-                temp.GetChild(0).localScale = Vector3.one * 70;
+                holder.GetChild(0).localScale = Vector3.one * 70;
                 yield return new WaitForSeconds(2);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Bee":
                 for (int i = 0; i < 30; i++)
                 {
                     yield return new WaitForEndOfFrame();
                     // 30 steps of 1 add 30, then the scale is snapped to 30.
-                    temp.GetChild(0).localScale += Vector3.one * 1f;
+                    holder.GetChild(0).localScale += Vector3.one * 1f;
                 }
-                temp.GetChild(0).localScale = Vector3.one * 30f;
+                holder.GetChild(0).localScale = Vector3.one * 30f;
                 yield return new WaitForSeconds(2);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Rabbit":
                 // Hidden for 30 frames, then shown again.
-                temp.GetChild(0).FindChild("polySurface51").gameObject.SetActive(false);
-                temp.GetChild(0).localScale = Vector3.one * 100;
+                holder.GetChild(0).FindChild("polySurface51").gameObject.SetActive(false);
+                holder.GetChild(0).localScale = Vector3.one * 100;
                 for (int i = 0; i < 30; i++)
                 {
                     yield return new WaitForEndOfFrame();
                 }
-                temp.GetChild(0).FindChild("polySurface51").gameObject.SetActive(true);
+                holder.GetChild(0).FindChild("polySurface51").gameObject.SetActive(true);
                 yield return new WaitForSeconds(2.2f);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Duck":
                 for (int i = 0; i < 20; i++)
                 {
                     yield return new WaitForEndOfFrame();
                     // 20 steps of 5 add 100, then the scale is snapped to 100.
-                    temp.GetChild(0).localScale += Vector3.one * 5;
+                    holder.GetChild(0).localScale += Vector3.one * 5;
                 }
-                temp.GetChild(0).localScale = Vector3.one * 100;
+                holder.GetChild(0).localScale = Vector3.one * 100;
                 yield return new WaitForSeconds(2);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
         }
     }
@@ -202,10 +202,10 @@ public class ModelProxy : MonoBehaviour
         }
     }
 
-    public void ShowModel(Transform temp)
+    public void ShowModel(Transform holder)
     {
-        showAniModels[temp] = ShowAniModel(temp);
-        StartCoroutine(showAniModels[temp]);
+        showAniModels[holder] = ShowAniModel(holder);
+        StartCoroutine(showAniModels[holder]);
         // The edge animator is turned off only on the first call; isEdgeAni then stays true.
         if (!isEdgeAni)
         {
@@ -213,10 +213,10 @@ public class ModelProxy : MonoBehaviour
         }
     }
 
-    IEnumerator ShowAniModel(Transform temp)
+    IEnumerator ShowAniModel(Transform holder)
     {
         // Rabbit waits 2.3 s, every other model 1.7 s, before ScanSuccess.
-        if (temp.name.Equals("Rabbit"))
+        if (holder.name.Equals("Rabbit"))
         {
             yield return new WaitForSeconds(2.3f);
         }
@@ -225,9 +225,9 @@ public class ModelProxy : MonoBehaviour
             yield return new WaitForSeconds(1.7f);
         }
         UIProxy.instance.ScanSuccess();
-        temp.GetChild(0).FindChild("Effect").gameObject.SetActive(true);
+        holder.GetChild(0).FindChild("Effect").gameObject.SetActive(true);
         // A name not listed here leaves the effect switched on.
-        switch (temp.name)
+        switch (holder.name)
         {
             case "Lu":
                 for (int i = 0; i < 30; i++)
@@ -235,63 +235,63 @@ public class ModelProxy : MonoBehaviour
                     yield return new WaitForEndOfFrame();
                     // 30 steps of 0.03 add 0.9, so a start scale of 0.1 reaches 1; the next line
                     // snaps to 1 either way.
-                    temp.localScale += Vector3.one * 0.03f;
+                    holder.localScale += Vector3.one * 0.03f;
                 }
-                temp.localScale = Vector3.one;
+                holder.localScale = Vector3.one;
                 yield return new WaitForSeconds(1.45f);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Gou":
                 for (int i = 0; i < 30; i++)
                 {
                     yield return new WaitForEndOfFrame();
-                    temp.localScale += Vector3.one * 0.03f;
+                    holder.localScale += Vector3.one * 0.03f;
                 }
-                temp.localScale = Vector3.one;
+                holder.localScale = Vector3.one;
                 yield return new WaitForSeconds(2f);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Fish":
-                temp.localScale = Vector3.one;
+                holder.localScale = Vector3.one;
                 yield return new WaitForSeconds(2);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Butterfly":
-                temp.localScale = Vector3.one;
+                holder.localScale = Vector3.one;
                 yield return new WaitForSeconds(2);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Bee":
                 for (int i = 0; i < 30; i++)
                 {
                     yield return new WaitForEndOfFrame();
-                    temp.localScale += Vector3.one * 0.03f;
+                    holder.localScale += Vector3.one * 0.03f;
                 }
-                temp.localScale = Vector3.one;
+                holder.localScale = Vector3.one;
                 yield return new WaitForSeconds(2f);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Rabbit":
-                temp.GetChild(0).FindChild("polySurface51").gameObject.SetActive(false);
-                temp.localScale = Vector3.one;
+                holder.GetChild(0).FindChild("polySurface51").gameObject.SetActive(false);
+                holder.localScale = Vector3.one;
                 for (int i = 0; i < 30; i++)
                 {
                     yield return new WaitForEndOfFrame();
                 }
-                temp.GetChild(0).FindChild("polySurface51").gameObject.SetActive(true);
+                holder.GetChild(0).FindChild("polySurface51").gameObject.SetActive(true);
                 yield return new WaitForSeconds(2.2f);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
             case "Duck":
                 for (int i = 0; i < 20; i++)
                 {
                     yield return new WaitForEndOfFrame();
                     // 20 steps of 0.05 add 1.0 before the snap to 1.
-                    temp.localScale += Vector3.one * 0.05f;
+                    holder.localScale += Vector3.one * 0.05f;
                 }
-                temp.localScale = Vector3.one;
+                holder.localScale = Vector3.one;
                 yield return new WaitForSeconds(2);
-                temp.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
+                holder.GetChild(0).FindChild("Effect").gameObject.SetActive(false);
                 break;
         }
     }
